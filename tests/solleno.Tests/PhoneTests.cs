@@ -14,6 +14,7 @@ namespace solleno.Tests
     {
         private const string Start = "https://www.shop-site.example/";
         private const string Product = "https://www.shop-site.example/urun/1";
+        private static readonly string[] Links = { "dialer", "launcher", "cancelled", "loaded" };
         private readonly StringWriter screen = new StringWriter();
         private readonly Stopwatch splash = Stopwatch.StartNew();
         private readonly Phone phone;
@@ -27,13 +28,13 @@ namespace solleno.Tests
 
         private string[] Lines(string text) => text.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
 
-        // What the typed lines show, scripts left out.
-        private string[] Type(params string[] lines)
+        // What the typed lines show of the things named in about.
+        private string[] Type(string[] about, params string[] lines)
         {
             int from = screen.GetStringBuilder().Length;
             foreach (string line in lines)
                 phone.Type(line);
-            return Lines(screen.ToString().Substring(from)).Where(l => !l.StartsWith("script: ")).ToArray();
+            return Lines(screen.ToString().Substring(from)).Where(l => about.Any(a => l.StartsWith(a + ": "))).ToArray();
         }
 
         [Fact]
@@ -48,7 +49,8 @@ namespace solleno.Tests
         {
             Assert.IsType<FrmSite>(phone.App.MainPage);
             Assert.True(splash.Elapsed > TimeSpan.FromSeconds(1.9), splash.Elapsed.ToString());
-            Assert.Equal(new[] { "page: FrmSite", "loaded: " + Start }, Lines(screen.ToString()).Skip(3).Take(2));
+            Assert.Equal(new[] { "page: FrmBaslangic", "page: FrmSite", "loaded: " + Start },
+                Lines(screen.ToString()).Where(l => l.StartsWith("page: ") || l.StartsWith("loaded: ")));
         }
 
         [Fact]
@@ -60,9 +62,9 @@ namespace solleno.Tests
                 "launcher: https://www.instagram.com/shop", "cancelled: https://www.instagram.com/shop",
                 "cancelled: javascript:void(0)",
                 "loaded: " + Product,
-            }, Type("tel:5551234", "https://www.instagram.com/shop", "javascript:void(0)", Product));
+            }, Type(Links, "tel:5551234", "https://www.instagram.com/shop", "javascript:void(0)", Product));
             Assert.True(NavigationPage.GetHasNavigationBar(phone.App.MainPage));
-            Type(Start);
+            Type(Links, Start);
             Assert.False(NavigationPage.GetHasNavigationBar(phone.App.MainPage));
         }
 
@@ -70,29 +72,39 @@ namespace solleno.Tests
         public void EmptyTelPlacesNoCallAndBlankStillLoads()
         {
             Assert.Equal(new[] { "cancelled: tel:", "loaded: about:blank", "loaded: " + Product },
-                Type("tel:", "about:blank", Product));
+                Type(Links, "tel:", "about:blank", Product));
         }
 
         [Fact]
         public void EachLoadRunsBothScripts()
         {
-            int from = screen.GetStringBuilder().Length;
-            phone.Type(Product);
             Assert.Equal(new[]
             {
                 "loaded: " + Product,
                 "script: $('a[target=\"_blank\"]').removeAttr('target');",
                 "script: Array.from(document.querySelectorAll('a[target=\"_blank\"]')).forEach(link => link.removeAttribute('target'));",
-            }, Lines(screen.ToString().Substring(from)));
+            }, Type(new[] { "loaded", "script" }, Product));
         }
 
         [Fact]
         public void ButtonsAndBackKeyWalkHistoryUntilAppCloses()
         {
             Assert.Equal(new[] { "loaded: " + Product, "loaded: " + Start, "loaded: " + Product, "loaded: " + Start },
-                Type(Product, "geri", "ileri", "back"));
+                Type(Links, Product, "geri", "ileri", "back"));
             Assert.False(phone.Type("back"));
             Assert.EndsWith("app closed" + Environment.NewLine, screen.ToString());
+        }
+
+        [Fact]
+        public void IndicatorShowsWhileLoadingAboveTheWebView()
+        {
+            Assert.Equal(new[]
+            {
+                "indicator: shown", "loaded: " + Product, "indicator: hidden",
+                "indicator: shown", "indicator: hidden", "cancelled: tel:5551234",
+            }, Type(new[] { "indicator", "loaded", "cancelled" }, Product, "tel:5551234"));
+            var layout = ((IElementController)phone.App.MainPage).Descendants().OfType<AbsoluteLayout>().Single();
+            Assert.IsType<ActivityIndicator>(layout.Children.Last());
         }
     }
 }

@@ -15,7 +15,7 @@ namespace solleno.Forms
         // O anki web adresini tutar
         private string Url;
 
-        // Yüklenme animasyonu (şu anda açılmıyor)
+        // Yüklenme animasyonu
         private ActivityIndicator activity = new ActivityIndicator();
 
         // Web sayfasını gösteren kutu
@@ -44,7 +44,6 @@ namespace solleno.Forms
             // stays in absolute units.
             AbsoluteLayout.SetLayoutBounds(activity, new Rectangle(0.5, 0.5, 100, 100));
             AbsoluteLayout.SetLayoutFlags(activity, AbsoluteLayoutFlags.PositionProportional);
-            absolute.Children.Add(activity);
 
             // Web sayfasının adresini al
             Url = GetUrl();
@@ -63,6 +62,8 @@ namespace solleno.Forms
             // absolute.
             AbsoluteLayout.SetLayoutFlags(browser, AbsoluteLayoutFlags.SizeProportional);
             absolute.Children.Add(browser);
+            // The indicator is added after the web view so it lies above it.
+            absolute.Children.Add(activity);
 
             // Web sayfasında gezinme olaylarını dinle
             browser.Navigating += OnNavigating;
@@ -76,11 +77,15 @@ namespace solleno.Forms
         // Loading açılınca çalışır
         private void ActivityGoster(bool durum)
         {
+            activity.IsVisible = durum;
+            activity.IsRunning = durum;
         }
 
         // Sayfa açıldıktan sonra çalışır
         private async void Browser_Navigated(object sender, WebNavigatedEventArgs e)
         {
+            ActivityGoster(false);
+
             // Sayfadaki _blank target'larını kaldır
             await browser.EvaluateJavaScriptAsync("$('a[target=\"_blank\"]').removeAttr('target');");
 
