@@ -74,7 +74,7 @@ namespace PhoneHost
                     }
                     break;
                 default:
-                    Load(line, WebNavigationEvent.NewPage, current + 1);
+                    LoadUrl(line);
                     break;
             }
             return true;
