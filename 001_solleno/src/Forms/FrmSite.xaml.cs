@@ -155,11 +155,20 @@ namespace solleno.Forms
                 url.Contains("eticaret") || url.Contains("mailto"))
             {
                 // sosyal medya veya mail linkleri açıl
-                Launcher.OpenAsync(new Uri(args.Url));
-                // The match is a substring anywhere in the URL, so any address containing one of
-                // these words opens outside the app.
-                ActivityGoster(false);
-                args.Cancel = true;
+                try
+                {
+                    // Android starts the other app at once and throws here when none can open the
+                    // link; the link is then not cancelled and loads in the web view.
+                    Launcher.OpenAsync(new Uri(args.Url));
+                    // The match is a substring anywhere in the URL, so any address containing one of
+                    // these words opens outside the app.
+                    ActivityGoster(false);
+                    args.Cancel = true;
+                }
+                catch
+                {
+                    // açacak uygulama yok, web sayfasında açılır
+                }
             }
             else if (url.Contains("javascript"))
             {
