@@ -186,9 +186,7 @@ namespace solleno.Forms
         {
             // This address is the first page loaded and the reference for the navigation bar
             // check.
-            string url = "https://www.shop-site.example/";
-
-            return url;
+            return "https://www.shop-site.example/";
         }
 
         // İleri butonu
